@@ -204,8 +204,8 @@ namespace melveLia.VidTriUI
 		{
 			InitializeComponent();
 
-			cancelButton.Values.Text = Localize.Button_Cancel;
-			Text = Localize.Title_VideoAnalyzing;
+			cancelButton.Values.Text = Localize.Button_Cancel_689B830B3168400789A26FCD30F786E5;
+			Text = Localize.Title_VideoAnalyzing_E5224847DA5A48ECA30B1EC4632B065B;
 		}
 
 		private void PrvDispose()
@@ -269,7 +269,7 @@ namespace melveLia.VidTriUI
 
 		private void mService_AnalyzingProgressChanged(object sender, EventArgs e)
 		{
-			Text = string.Format("{0}% - {1}", (int)(100 * mMercalliService.AnalyzingProgress), Localize.Title_VideoAnalyzing);
+			Text = string.Format("{0}% - {1}", (int)(100 * mMercalliService.AnalyzingProgress), Localize.Title_VideoAnalyzing_E5224847DA5A48ECA30B1EC4632B065B);
 		}
 
 		private void FormAnalyze_Load(object sender, EventArgs e)

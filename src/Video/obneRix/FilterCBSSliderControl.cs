@@ -300,8 +300,8 @@ namespace melveLia.VidTriUI
 						ValueSliderShape ShapeA = new ValueSliderShape();
 						ValueSliderShape ShapeB = new ValueSliderShape();
 
-						ShapeA.Text1 = Localize.Title_LooksWarm;
-						ShapeB.Text1 = Localize.Title_LooksCold;
+						ShapeA.Text1 = Localize.Title_LooksWarm_A044758B04964CCA9E0062519812D0C5;
+						ShapeB.Text1 = Localize.Title_LooksCold_2FA2B119B10E4353A0EBB2F67B945FF4;
 
 						ShapeA.ForeColor = InnerLabelColor;
 						ShapeB.ForeColor = InnerLabelColor;

@@ -11,6 +11,7 @@ using melveLia.MedullaClr;
 using melveLia.VidTriService;
 
 namespace melveLia.VidTriUI {
+	using Medulla = melveLia.MedullaClr.Medulla;
 	
 	public class FormUnlock : KryptonForm {
 		
