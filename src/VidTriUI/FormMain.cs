@@ -207,7 +207,7 @@ namespace melveLia.VidTriUI
 			this.contentPanel.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.contentPanel.Location = new System.Drawing.Point(0, 0);
 			this.contentPanel.Name = "contentPanel";
-			this.contentPanel.Size = new System.Drawing.Size(784, 430);
+			this.contentPanel.Size = new System.Drawing.Size(784, 470);
 			this.contentPanel.TabIndex = 0;
 			// 
 			// openButton
@@ -356,7 +356,7 @@ namespace melveLia.VidTriUI
 						| System.Windows.Forms.AnchorStyles.Right)));
 			this.looksGallery.Location = new System.Drawing.Point(12, 260);
 			this.looksGallery.Name = "looksGallery";
-			this.looksGallery.Size = new System.Drawing.Size(760, 158);
+			this.looksGallery.Size = new System.Drawing.Size(760, 198);
 			this.looksGallery.TabIndex = 13;
 			this.looksGallery.TrackingController = this.trackingController;
 			// 
@@ -378,9 +378,8 @@ namespace melveLia.VidTriUI
 			// 
 			// FormMain
 			// 
-			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-			this.ClientSize = new System.Drawing.Size(784, 430);
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
+			this.ClientSize = new System.Drawing.Size(784, 470);
 			this.Controls.Add(this.contentPanel);
 			this.Controls.Add(this.overlayButton);
 			this.MinimumSize = new System.Drawing.Size(640, 400);

@@ -42,7 +42,7 @@ namespace ComponentFactory.Krypton.Toolkit
 	/// otherwise; OverrideDefault on top while it is the default button) over StateCommon over the
 	/// defaults of its ButtonStyle.
 	/// </summary>
-	public class KryptonButton : Button
+	public class KryptonButton : Button, IButtonControl
 	{
 		private const int ImageGap = 4;
 
@@ -109,6 +109,17 @@ namespace ComponentFactory.Krypton.Toolkit
 			{
 				mCanFocus = value;
 				SetStyle(ControlStyles.Selectable, value);
+			}
+		}
+
+		/// <summary>
+		/// Clicks the button (also as a form's Accept/CancelButton); one that can't take the focus still clicks.
+		/// </summary>
+		public new void PerformClick()
+		{
+			if (Visible && Enabled)
+			{
+				OnClick(EventArgs.Empty);
 			}
 		}
 
