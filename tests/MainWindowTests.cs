@@ -1,4 +1,5 @@
 using ComponentFactory.Krypton.Toolkit;
+using melveLia.UI.Controls;
 using Xunit;
 
 namespace melveLia.VidTriUI.Tests
@@ -19,6 +20,7 @@ namespace melveLia.VidTriUI.Tests
 				Assert.Equal("00:00:00:00", TestClip.Find<KryptonTextBox>(TestClip.Find<TimeCodeEditControl>(form, "cutInTimeCode"), "textBox").Text);
 				Assert.Equal("00:00:01:15", TestClip.Find<KryptonTextBox>(TestClip.Find<TimeCodeEditControl>(form, "cutOutTimeCode"), "textBox").Text);
 				Assert.True(TestClip.Find<KryptonButton>(form, "exportButton").Enabled);
+				Assert.True(TestClip.Find<ValueSliderControl>(form, "valueSliderControl").Enabled);
 				Assert.True(TestClip.Find<OverlayButtonControl>(form, "overlayButton").Visible);
 			}
 		}
