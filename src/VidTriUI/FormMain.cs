@@ -74,7 +74,14 @@ namespace melveLia.VidTriUI
 			{
 				using (FormTranscode form = new FormTranscode())
 				{
-					transcodeService.Transcode(mediaProperty, saveFileDialog.FileName, form, this);
+					try
+					{
+						transcodeService.Transcode(mediaProperty, saveFileDialog.FileName, form, this);
+					}
+					catch (Exception ex)
+					{
+						MessageBox.Show(this, ex.Message, Localize.Title_Error_7866AE3950D24762939DF1163877635E, MessageBoxButtons.OK, MessageBoxIcon.Error);
+					}
 				}
 			}
 		}
