@@ -287,14 +287,14 @@ namespace melveLia.VidTriUI
 			// cutInLabel
 			// 
 			this.cutInLabel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-			this.cutInLabel.Location = new System.Drawing.Point(520, 135);
+			this.cutInLabel.Location = new System.Drawing.Point(410, 135);
 			this.cutInLabel.Name = "cutInLabel";
 			this.cutInLabel.Values.Text = "In";
 			// 
 			// cutInTimeCode
 			// 
 			this.cutInTimeCode.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-			this.cutInTimeCode.Location = new System.Drawing.Point(550, 132);
+			this.cutInTimeCode.Location = new System.Drawing.Point(500, 132);
 			this.cutInTimeCode.MediaProperty = this.mediaProperty;
 			this.cutInTimeCode.Name = "cutInTimeCode";
 			this.cutInTimeCode.TabIndex = 7;
@@ -303,7 +303,7 @@ namespace melveLia.VidTriUI
 			// cutOutLabel
 			// 
 			this.cutOutLabel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-			this.cutOutLabel.Location = new System.Drawing.Point(640, 135);
+			this.cutOutLabel.Location = new System.Drawing.Point(590, 135);
 			this.cutOutLabel.Name = "cutOutLabel";
 			this.cutOutLabel.Values.Text = "Out";
 			// 
