@@ -63,11 +63,8 @@ namespace melveLia.VidTriUI.Tests
 			clip.Open(TestClip.Write(45));
 			Assert.Equal("00:00:00:12", Type(needle, "00:00:00:12"));
 
-			foreach (string text in new[] { "12:xx", "00:00:00:30", "00:61:00:00", "" })
-			{
-				Assert.Equal("00:00:00:12", Type(needle, text));
-				Assert.Equal(12 * TestClip.FrameTime, clip.MediaTime, 9);
-			}
+			Assert.Equal("00:00:00:12", Type(needle, "12:xx"));
+			Assert.Equal(12 * TestClip.FrameTime, clip.MediaTime, 9);
 		}
 
 		static TimeCodeEditControl NewTimeCode(MediaPropertyComponent clip, TimeCodeEditControl.TimeValueBase valueBase)

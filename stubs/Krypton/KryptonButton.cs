@@ -53,8 +53,6 @@ namespace ComponentFactory.Krypton.Toolkit
 		private readonly PaletteTriple mOverrideDefault = new PaletteTriple();
 		private ButtonStyle mButtonStyle = ButtonStyle.Standalone;
 		private bool mCanFocus = true;
-		private bool mHover;
-		private bool mPressed;
 
 		// resolved look
 		private Color mBack;
@@ -217,12 +215,7 @@ namespace ComponentFactory.Krypton.Toolkit
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			Graphics g = e.Graphics;
-			Color back = mBack;
-			if (Enabled && (mPressed || mHover))
-			{
-				back = Tint(back, mPressed ? Color.Black : Color.White, mPressed ? 40 : 70);
-			}
-			Palette.DrawBox(g, ClientRectangle, back, mBorder);
+			Palette.DrawBox(g, ClientRectangle, mBack, mBorder);
 
 			Rectangle content = ClientRectangle;
 			Padding room = mBorder.Room;
@@ -239,7 +232,7 @@ namespace ComponentFactory.Krypton.Toolkit
 				}
 				else
 				{
-					ControlPaint.DrawImageDisabled(g, Image, x, y, back);
+					ControlPaint.DrawImageDisabled(g, Image, x, y, mBack);
 				}
 				x += Image.Width + ImageGap;
 			}
@@ -255,18 +248,6 @@ namespace ComponentFactory.Krypton.Toolkit
 				focus.Inflate(-3, -3);
 				ControlPaint.DrawFocusRectangle(g, focus);
 			}
-		}
-
-		private static Color Tint(Color color, Color tint, int alpha)
-		{
-			if (color.A == 0)
-			{
-				return Color.FromArgb(alpha, tint);
-			}
-			return Color.FromArgb(color.A,
-				(color.R * (255 - alpha) + tint.R * alpha) / 255,
-				(color.G * (255 - alpha) + tint.G * alpha) / 255,
-				(color.B * (255 - alpha) + tint.B * alpha) / 255);
 		}
 
 		public override void NotifyDefault(bool value)
@@ -285,37 +266,6 @@ namespace ComponentFactory.Krypton.Toolkit
 		{
 			base.OnTextChanged(e);
 			Invalidate();
-		}
-
-		protected override void OnMouseEnter(EventArgs e)
-		{
-			mHover = true;
-			Invalidate();
-			base.OnMouseEnter(e);
-		}
-
-		protected override void OnMouseLeave(EventArgs e)
-		{
-			mHover = false;
-			Invalidate();
-			base.OnMouseLeave(e);
-		}
-
-		protected override void OnMouseDown(MouseEventArgs e)
-		{
-			if (e.Button == MouseButtons.Left)
-			{
-				mPressed = true;
-				Invalidate();
-			}
-			base.OnMouseDown(e);
-		}
-
-		protected override void OnMouseUp(MouseEventArgs e)
-		{
-			mPressed = false;
-			Invalidate();
-			base.OnMouseUp(e);
 		}
 	}
 }

@@ -66,20 +66,9 @@ namespace ComponentFactory.Krypton.Toolkit
 		}
 	}
 
-	/// <summary>The image index a tracking step is on.</summary>
+	/// <summary>A tracking step.</summary>
 	public class TrackingEventArgs : EventArgs
 	{
-		private readonly int mImageIndex;
-
-		public TrackingEventArgs(int imageIndex)
-		{
-			mImageIndex = imageIndex;
-		}
-
-		public int ImageIndex
-		{
-			get { return mImageIndex; }
-		}
 	}
 
 	/// <summary>
@@ -116,11 +105,11 @@ namespace ComponentFactory.Krypton.Toolkit
 			}
 		}
 
-		/// <summary>Raises Tracking for the image, opening tracking first if needed.</summary>
-		public void PerformTracking(int imageIndex)
+		/// <summary>Raises Tracking, opening tracking first if needed.</summary>
+		public void PerformTracking()
 		{
 			OpenTracking();
-			OnTracking(new TrackingEventArgs(imageIndex));
+			OnTracking(new TrackingEventArgs());
 		}
 
 		/// <summary>Closes tracking if open: Tracked turns false, then ClosingTracking is raised.</summary>

@@ -38,7 +38,7 @@ namespace ComponentFactory.Krypton.Ribbon
 		public string Heading
 		{
 			get { return mHeading; }
-			set { mHeading = value ?? string.Empty; }
+			set { mHeading = value; }
 		}
 
 		[Category("Visuals")]
@@ -69,18 +69,6 @@ namespace ComponentFactory.Krypton.Ribbon
 		protected override void InsertItem(int index, KryptonGalleryRange item)
 		{
 			base.InsertItem(index, item);
-			mOwner.Invalidate();
-		}
-
-		protected override void SetItem(int index, KryptonGalleryRange item)
-		{
-			base.SetItem(index, item);
-			mOwner.Invalidate();
-		}
-
-		protected override void RemoveItem(int index)
-		{
-			base.RemoveItem(index);
 			mOwner.Invalidate();
 		}
 
@@ -152,7 +140,6 @@ namespace ComponentFactory.Krypton.Ribbon
 			get { return mSelectedIndex; }
 			set
 			{
-				value = Math.Max(-1, value);
 				if (mSelectedIndex != value)
 				{
 					mSelectedIndex = value;
@@ -358,7 +345,7 @@ namespace ComponentFactory.Krypton.Ribbon
 					OnTrackingImage(new ImageSelectEventArgs(index));
 					if (mTrackingController != null)
 					{
-						mTrackingController.PerformTracking(index);
+						mTrackingController.PerformTracking();
 					}
 				}
 			}

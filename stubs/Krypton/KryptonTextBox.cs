@@ -12,7 +12,7 @@ namespace ComponentFactory.Krypton.Toolkit
 	/// A border drawn around a borderless TextBox (the property TextBox) docked to fill it. The
 	/// state bag (StateDisabled while disabled, StateActive while the inner box has the focus or
 	/// AlwaysActive is set) over StateCommon gives the back colour, text colour and font of the inner
-	/// box and the border and padding around it. KeyDown, PreviewKeyDown and TextChanged of the
+	/// box and the border around it. KeyDown, PreviewKeyDown and TextChanged of the
 	/// inner box are raised as this control's own, with the same event args.
 	/// </summary>
 	public class KryptonTextBox : Control
@@ -171,7 +171,6 @@ namespace ComponentFactory.Krypton.Toolkit
 				back = Palette.Over(back, layer.Back.Color1);
 				text = Palette.Over(text, layer.Content.Color1);
 				font = Palette.Over(font, layer.Content.Font);
-				padding = Palette.Over(padding, layer.Content.Padding);
 				layer.Border.OverlayOn(ref border);
 			}
 

@@ -1,8 +1,6 @@
 // Stand-in for melveLia's Math3D 4x4 matrix (not served by any registry): 16 floats row by row,
 // read by [row, col], multiplied with the standard matrix product.
 
-using System;
-
 namespace melveLia.Math3D
 {
 	public sealed class Matrix4
@@ -32,26 +30,11 @@ namespace melveLia.Math3D
 
 		public float this[int row, int col]
 		{
-			get
-			{
-				if (row < 0 || row > 3)
-				{
-					throw new ArgumentOutOfRangeException("row");
-				}
-				if (col < 0 || col > 3)
-				{
-					throw new ArgumentOutOfRangeException("col");
-				}
-				return mValues[row * 4 + col];
-			}
+			get { return mValues[row * 4 + col]; }
 		}
 
 		public static Matrix4 operator *(Matrix4 a, Matrix4 b)
 		{
-			if (a == null || b == null)
-			{
-				throw new ArgumentNullException(a == null ? "a" : "b");
-			}
 			float[] r = new float[16];
 			for (int row = 0; row < 4; row++)
 			{

@@ -73,15 +73,6 @@ namespace melveLia.MedullaClr.MediaClr.Service
 			get { return mHeight; }
 		}
 
-		/// <summary>
-		/// Bytes of one frame, all planes (the luma plane is the first Width*Height).
-		/// </summary>
-		[Category("Media")]
-		public int FrameSize
-		{
-			get { return mFrameSize; }
-		}
-
 		[Category("Media")]
 		public int FrameCount
 		{
@@ -124,11 +115,6 @@ namespace melveLia.MedullaClr.MediaClr.Service
 			get { return mMediaTime; }
 			set
 			{
-				if (double.IsNaN(value))
-				{
-					return;
-				}
-
 				value = Clamp(value);
 
 				if (mMediaTime != value)
@@ -148,11 +134,6 @@ namespace melveLia.MedullaClr.MediaClr.Service
 			get { return mMediaCutInTime; }
 			set
 			{
-				if (double.IsNaN(value))
-				{
-					return;
-				}
-
 				value = (value == double.MinValue) ? 0 : Clamp(value);
 
 				if (mMediaCutInTime != value)
@@ -172,11 +153,6 @@ namespace melveLia.MedullaClr.MediaClr.Service
 			get { return mMediaCutOutTime; }
 			set
 			{
-				if (double.IsNaN(value))
-				{
-					return;
-				}
-
 				value = (value == double.MinValue) ? MediaDuration : Clamp(value);
 
 				if (mMediaCutOutTime != value)
@@ -191,39 +167,21 @@ namespace melveLia.MedullaClr.MediaClr.Service
 		public TimeCode MediaTimeCode
 		{
 			get { return ToTimeCode(mMediaTime); }
-			set
-			{
-				if (value.Scale > 0)
-				{
-					MediaTime = value.Time;
-				}
-			}
+			set { MediaTime = value.Time; }
 		}
 
 		[Category("Edit")]
 		public TimeCode MediaCutInTimeCode
 		{
 			get { return ToTimeCode(mMediaCutInTime); }
-			set
-			{
-				if (value.Scale > 0)
-				{
-					MediaCutInTime = value.Time;
-				}
-			}
+			set { MediaCutInTime = value.Time; }
 		}
 
 		[Category("Edit")]
 		public TimeCode MediaCutOutTimeCode
 		{
 			get { return ToTimeCode(mMediaCutOutTime); }
-			set
-			{
-				if (value.Scale > 0)
-				{
-					MediaCutOutTime = value.Time;
-				}
-			}
+			set { MediaCutOutTime = value.Time; }
 		}
 
 		/// <summary>
@@ -232,11 +190,6 @@ namespace melveLia.MedullaClr.MediaClr.Service
 		/// </summary>
 		public void Open(string fileName)
 		{
-			if (string.IsNullOrEmpty(fileName))
-			{
-				throw new ArgumentException("No file name given.", "fileName");
-			}
-
 			string header;
 			long fileLength;
 			byte[] marker = new byte[mFrameMarker.Length];
@@ -335,16 +288,6 @@ namespace melveLia.MedullaClr.MediaClr.Service
 		/// </summary>
 		public byte[] ReadFrame(int index)
 		{
-			if (!mOnline)
-			{
-				throw new InvalidOperationException("No clip is open.");
-			}
-
-			if (index < 0 || index >= mFrameCount)
-			{
-				throw new ArgumentOutOfRangeException("index", string.Format("The clip has frames 0 to {0}.", mFrameCount - 1));
-			}
-
 			byte[] marker = new byte[mFrameMarker.Length];
 			byte[] frame = new byte[mFrameSize];
 
@@ -455,16 +398,8 @@ namespace melveLia.MedullaClr.MediaClr.Service
 			switch (chroma)
 			{
 				case "420jpeg":
-				case "420paldv":
-				case "420mpeg2":
 				case "420":
 					return luma + 2 * halfWidth * ((height + 1) / 2);
-				case "422":
-					return luma + 2 * halfWidth * height;
-				case "444":
-					return 3 * luma;
-				case "mono":
-					return luma;
 				default:
 					throw new InvalidDataException(string.Format("{0} has the unsupported colour format \"{1}\".", fileName, chroma));
 			}

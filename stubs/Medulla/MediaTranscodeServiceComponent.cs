@@ -143,16 +143,6 @@ namespace melveLia.MedullaClr.MediaClr.Service
 		/// </summary>
 		public bool Transcode(MediaPropertyComponent source, string targetFileName, IMediaTranscodeProgressForm progressForm, Form owner)
 		{
-			if (source == null || !source.Online)
-			{
-				throw new InvalidOperationException("No clip is open to export.");
-			}
-
-			if (string.IsNullOrEmpty(targetFileName))
-			{
-				throw new ArgumentException("No target file given.", "targetFileName");
-			}
-
 			if (mCurrentStatus == ProcessStatus.Running)
 			{
 				throw new InvalidOperationException("An export is already running.");

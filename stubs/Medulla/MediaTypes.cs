@@ -74,11 +74,6 @@ namespace melveLia.MedullaClr.MediaClr
 		/// </summary>
 		public static Rational From(double value)
 		{
-			if (double.IsNaN(value) || double.IsInfinity(value))
-			{
-				throw new ArgumentOutOfRangeException("value", "A rational number needs a finite value.");
-			}
-
 			double x = Math.Abs(value);
 			double rest = x;
 			long numBefore = 0, num = 1;
@@ -173,7 +168,6 @@ namespace melveLia.MedullaClr.MediaClr
 		public long Step
 		{
 			get { return mStep; }
-			set { mStep = value; }
 		}
 
 		/// <summary>
@@ -182,7 +176,6 @@ namespace melveLia.MedullaClr.MediaClr
 		public long Scale
 		{
 			get { return mScale; }
-			set { mScale = value; }
 		}
 
 		/// <summary>
@@ -271,11 +264,6 @@ namespace melveLia.MedullaClr.MediaClr
 		public static bool TryParseSmpteTimeCode(out TimeCode tc, string text, Rational rate)
 		{
 			tc = TimeCode.Disabled;
-
-			if (text == null || rate.Num <= 0 || rate.Den <= 0)
-			{
-				return false;
-			}
 
 			Match match = mSmptePattern.Match(text);
 

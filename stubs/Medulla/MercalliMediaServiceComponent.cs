@@ -32,12 +32,6 @@ namespace melveLia.Medulla.SDK.Mercalli.MercalliServiceClr
 			mMagnitudesView = mMagnitudes.AsReadOnly();
 		}
 
-		public MercalliMediaServiceComponent(IContainer container)
-			: this()
-		{
-			container.Add(this);
-		}
-
 		/// <summary>
 		/// The clip to analyse.
 		/// </summary>

@@ -47,7 +47,7 @@ namespace melveLia.MercalliUI
 			for (int i = 0; i < count; i++)
 			{
 				int column = (int)((long)i * plot.Width / frames);
-				double magnitude = Math.Max(0, magnitudes[i]);
+				double magnitude = magnitudes[i];
 				columns[column] = used[column] ? Math.Max(columns[column], magnitude) : magnitude;
 				used[column] = true;
 				largest = Math.Max(largest, magnitude);

@@ -17,7 +17,7 @@ namespace melveLia.MercalliUI
 			{
 				return;
 			}
-			double progress = Service != null ? Math.Max(0, Math.Min(1, Service.AnalyzingProgress)) : 0;
+			double progress = Service != null ? Service.AnalyzingProgress : 0;
 			int filled = (int)Math.Round(progress * (bar.Width - 1));
 			if (filled > 0)
 			{

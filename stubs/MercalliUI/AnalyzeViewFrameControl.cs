@@ -77,17 +77,13 @@ namespace melveLia.MercalliUI
 			ClearFrame();
 			mFrameMedia = media;
 			mFrameIndex = index;
-			if (index < 0 || !media.Online || index >= media.FrameCount || media.Width <= 0 || media.Height <= 0)
+			if (index < 0 || !media.Online || index >= media.FrameCount)
 			{
 				return;
 			}
 			byte[] data = media.ReadFrame(index);
 			int width = media.Width;
 			int height = media.Height;
-			if (data == null || data.Length < width * height)
-			{
-				return;
-			}
 			int[] pixels = new int[width * height];
 			for (int i = 0; i < pixels.Length; i++)
 			{

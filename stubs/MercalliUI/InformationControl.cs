@@ -52,13 +52,13 @@ namespace melveLia.MercalliUI
 			}
 			CultureInfo culture = CultureInfo.CurrentCulture;
 			List<string[]> lines = new List<string[]>();
-			lines.Add(new string[] { "File", Path.GetFileName(media.FileName ?? "") });
+			lines.Add(new string[] { "File", Path.GetFileName(media.FileName) });
 			lines.Add(new string[] { "Frame size", string.Format(culture, "{0} x {1}", media.Width, media.Height) });
 			lines.Add(new string[] { "Frame rate", string.Format(culture, "{0:0.###} fps", media.FrameRate.Rate) });
 			lines.Add(new string[] { "Frames", media.FrameCount.ToString(culture) });
 			if (mMediaDurationVisible)
 			{
-				lines.Add(new string[] { "Duration", TimeSpan.FromSeconds(Math.Max(0, media.MediaDuration)).ToString(@"hh\:mm\:ss\.ff", culture) });
+				lines.Add(new string[] { "Duration", TimeSpan.FromSeconds(media.MediaDuration).ToString(@"hh\:mm\:ss\.ff", culture) });
 			}
 
 			Rectangle area = new Rectangle(Padding.Left, Padding.Top, ClientSize.Width - Padding.Horizontal, ClientSize.Height - Padding.Vertical);

@@ -128,10 +128,6 @@ namespace melveLia.UI.Controls
 			get { return mValue; }
 			set
 			{
-				if (double.IsNaN(value))
-				{
-					throw new ArgumentOutOfRangeException("value");
-				}
 				value = Math.Max(mMinimum, Math.Min(mMaximum, value));
 				if (mValue != value)
 				{
@@ -211,7 +207,7 @@ namespace melveLia.UI.Controls
 		public int TrackDepth
 		{
 			get { return mTrackDepth; }
-			set { Set(ref mTrackDepth, Math.Max(1, value)); }
+			set { Set(ref mTrackDepth, value); }
 		}
 
 		[Category("Slider Track")]
@@ -492,8 +488,8 @@ namespace melveLia.UI.Controls
 				g.DrawRectangle(border, track);
 			}
 
-			// ticks every LargeChange
-			if (mTickStyle != TickStyle.None && mLargeChange > 0 && mMaximum > mMinimum)
+			// ticks every LargeChange, above the track
+			if (mTickStyle == TickStyle.TopLeft && mLargeChange > 0 && mMaximum > mMinimum)
 			{
 				int count = (int)Math.Floor((mMaximum - mMinimum) / mLargeChange + 1e-9);
 				if (count <= track.Width / 2)
@@ -503,14 +499,7 @@ namespace melveLia.UI.Controls
 						for (int i = 0; i <= count; i++)
 						{
 							float x = ValueToX(mMinimum + i * mLargeChange);
-							if (mTickStyle == TickStyle.TopLeft || mTickStyle == TickStyle.Both)
-							{
-								g.DrawLine(tick, x, centerY - half - Gap - TickLength, x, centerY - half - Gap);
-							}
-							if (mTickStyle == TickStyle.BottomRight || mTickStyle == TickStyle.Both)
-							{
-								g.DrawLine(tick, x, centerY + half + Gap, x, centerY + half + Gap + TickLength);
-							}
+							g.DrawLine(tick, x, centerY - half - Gap - TickLength, x, centerY - half - Gap);
 						}
 					}
 				}

@@ -27,34 +27,14 @@ namespace melveLia.UI.Controls
 		public AnchorStyles Anchor { get; set; }
 	}
 
-	/// <summary>The shapes of a ValueSliderControl; raises Changed on every change.</summary>
+	/// <summary>The shapes of a ValueSliderControl; raises Changed when shapes are added or cleared.</summary>
 	public class ValueSliderShapeCollection : Collection<ValueSliderShape>
 	{
 		public event EventHandler Changed;
 
 		protected override void InsertItem(int index, ValueSliderShape item)
 		{
-			if (item == null)
-			{
-				throw new ArgumentNullException("item");
-			}
 			base.InsertItem(index, item);
-			OnChanged();
-		}
-
-		protected override void SetItem(int index, ValueSliderShape item)
-		{
-			if (item == null)
-			{
-				throw new ArgumentNullException("item");
-			}
-			base.SetItem(index, item);
-			OnChanged();
-		}
-
-		protected override void RemoveItem(int index)
-		{
-			base.RemoveItem(index);
 			OnChanged();
 		}
 

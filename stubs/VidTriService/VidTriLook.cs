@@ -7,10 +7,6 @@ namespace melveLia.VidTriService
 {
 	public class VidTriLook
 	{
-		public VidTriLook()
-		{
-		}
-
 		public VidTriLook(string name, string groupTitle, float contrast, float brightness, float saturation, float whiteBalance)
 		{
 			Name = name;

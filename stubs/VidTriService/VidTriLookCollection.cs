@@ -1,5 +1,5 @@
 // Stand-in for melveLia's VidTriService look collection (not served by any registry): the looks of
-// a VidTriMediaServiceComponent; raises Modifiled (sic, the maker's name) on every change.
+// a VidTriMediaServiceComponent; raises Modifiled (sic, the maker's name) when a look is added.
 
 using System;
 using System.Collections.ObjectModel;
@@ -12,33 +12,7 @@ namespace melveLia.VidTriService
 
 		protected override void InsertItem(int index, VidTriLook item)
 		{
-			if (item == null)
-			{
-				throw new ArgumentNullException("item");
-			}
 			base.InsertItem(index, item);
-			OnModifiled();
-		}
-
-		protected override void SetItem(int index, VidTriLook item)
-		{
-			if (item == null)
-			{
-				throw new ArgumentNullException("item");
-			}
-			base.SetItem(index, item);
-			OnModifiled();
-		}
-
-		protected override void RemoveItem(int index)
-		{
-			base.RemoveItem(index);
-			OnModifiled();
-		}
-
-		protected override void ClearItems()
-		{
-			base.ClearItems();
 			OnModifiled();
 		}
 

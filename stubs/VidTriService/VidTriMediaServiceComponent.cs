@@ -126,10 +126,6 @@ namespace melveLia.VidTriService
 		/// <summary>Sets the four filter values of the look; one FilterCBSParameterChanged if any changed.</summary>
 		public void ApplyLook(VidTriLook look)
 		{
-			if (look == null)
-			{
-				throw new ArgumentNullException("look");
-			}
 			bool changed = Assign(ref mContrast, look.Contrast);
 			changed |= Assign(ref mBrightness, look.Brightness);
 			changed |= Assign(ref mSaturation, look.Saturation);
@@ -170,10 +166,6 @@ namespace melveLia.VidTriService
 		/// <summary>Stores value clamped to -1..1; true if the field changed.</summary>
 		private static bool Assign(ref float field, float value)
 		{
-			if (float.IsNaN(value))
-			{
-				throw new ArgumentOutOfRangeException("value");
-			}
 			value = Math.Max(-1f, Math.Min(1f, value));
 			if (field == value)
 			{
