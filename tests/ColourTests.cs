@@ -20,6 +20,7 @@ namespace melveLia.VidTriUI.Tests
 			grouped.EndInit();
 			var slider = TestClip.Find<ValueSliderControl>(grouped, "valueSliderControl");
 			Assert.False(slider.Enabled);
+			Assert.Equal(0, slider.Value);
 
 			service.ProcessingEnabled = true;
 			Assert.True(slider.Enabled);

@@ -48,9 +48,11 @@ namespace melveLia.VidTriUI.Tests
 			Assert.Equal(5 * TestClip.FrameTime, clip.MediaCutInTime, 9);
 			Assert.Equal(40 * TestClip.FrameTime, clip.MediaCutOutTime, 9);
 
-			// typed past the end: cut in stops at the last frame, cut out at the end
-			Assert.Equal("00:00:01:14", Type(cutIn, "00:00:59:00"));
-			Assert.Equal(44 * TestClip.FrameTime, clip.MediaCutInTime, 9);
+			// typed past the cut out, cut in stops a frame before it; cut out typed before the cut in, a frame after it
+			Assert.Equal("00:00:01:09", Type(cutIn, "00:00:59:00"));
+			Assert.Equal(39 * TestClip.FrameTime, clip.MediaCutInTime, 9);
+			Assert.Equal("00:00:01:10", Type(cutOut, "00:00:00:00"));
+			// typed past the end: cut out stops at the end
 			Assert.Equal("00:00:01:15", Type(cutOut, "01:00:00:00"));
 			Assert.Equal(clip.MediaDuration, clip.MediaCutOutTime, 9);
 		}

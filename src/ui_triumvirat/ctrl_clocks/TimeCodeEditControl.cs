@@ -697,8 +697,8 @@ namespace melveLia.VidTriUI
             switch (ValueBase)
             {
                 default: startLimit = EditStartTime; endLimit = EditEndTime - r.IRate; break;
-                case TimeValueBase.CutIn: startLimit = EditStartTime; endLimit = EditEndTime - r.IRate; break;
-                case TimeValueBase.CutOut: startLimit = EditStartTime + r.IRate; endLimit = EditEndTime; break;
+                case TimeValueBase.CutIn: startLimit = EditStartTime; endLimit = CutOutTimeCode.Time - r.IRate; break;
+                case TimeValueBase.CutOut: startLimit = CutInTimeCode.Time + r.IRate; endLimit = EditEndTime; break;
             }
 
 

@@ -43,11 +43,13 @@ namespace melveLia.VidTriUI
 		public void BeginInit()
 		{
 			Initialized		= false;
+			((System.ComponentModel.ISupportInitialize)(this.filterCBSSlider)).BeginInit();
 		}
 
 		public void EndInit()
 		{
 			Initialized		= true;
+			((System.ComponentModel.ISupportInitialize)(this.filterCBSSlider)).EndInit();
 		}
 		#endregion // ISupport
 

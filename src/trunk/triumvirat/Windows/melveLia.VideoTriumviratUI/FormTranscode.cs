@@ -191,7 +191,7 @@ namespace melveLia.VidTriUI
 					totalProgressBar.Value = (int)(MediaTranscodeService.ProgressTotal * totalProgressBar.Maximum);
 
 					localProgressBar.Style = ProgressBarStyle.Blocks;
-					localProgressBar.Value = (int)(MediaTranscodeService.ProgressLocal * totalProgressBar.Maximum);
+					localProgressBar.Value = (int)(MediaTranscodeService.ProgressLocal * localProgressBar.Maximum);
 															
 					this.Text = string.Format("{0:0.00}% - {1}", MediaTranscodeService.ProgressTotal * 100.0f, Localize.Title_ExportMedia_727B66BDE3A840EDBB4D7055384B8828);
 				}
