@@ -74,6 +74,8 @@ namespace melveLia.VidTriUI
 			{
 				using (FormTranscode form = new FormTranscode())
 				{
+					// the export reads the open clip frame by frame: no other clip, export or analysis meanwhile
+					contentPanel.Enabled = false;
 					try
 					{
 						transcodeService.Transcode(mediaProperty, saveFileDialog.FileName, form, this);
@@ -81,6 +83,10 @@ namespace melveLia.VidTriUI
 					catch (Exception ex)
 					{
 						MessageBox.Show(this, ex.Message, Localize.Title_Error_7866AE3950D24762939DF1163877635E, MessageBoxButtons.OK, MessageBoxIcon.Error);
+					}
+					finally
+					{
+						contentPanel.Enabled = true;
 					}
 				}
 			}
