@@ -2126,6 +2126,9 @@ namespace melveLia.VidTriUI
           g.DrawString(label, NoniusFont, textBrush, x + 1, head.Bottom - labelSize.Height - 4);
         }
       }
+      textBrush.Dispose();
+      noniusMainPen.Dispose();
+      noniusContentPen.Dispose();
     }
     #endregion
 
