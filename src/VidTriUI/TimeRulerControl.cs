@@ -571,7 +571,7 @@ namespace melveLia.VidTriUI
         {
           needle = MediaProperty.MediaTime;
         }
-        return ClaimTimeSE(needle);
+        return ClampTimeSE(needle);
       }
       set
       {
@@ -1091,8 +1091,7 @@ namespace melveLia.VidTriUI
       [DebuggerStepThrough()]
       get
       {
-        Padding p = Padding;
-        return new Rectangle(p.Left, Padding.Top, ClientSize.Width - Padding.Horizontal, ClientSize.Height - Padding.Vertical);
+        return new Rectangle(Padding.Left, Padding.Top, ClientSize.Width - Padding.Horizontal, ClientSize.Height - Padding.Vertical);
       }
     }
     private Rectangle DisplayHeaderBounds
@@ -1100,8 +1099,7 @@ namespace melveLia.VidTriUI
       [DebuggerStepThrough()]
       get
       {
-        Padding p = Padding;
-        return new Rectangle(p.Left, Padding.Top, ClientSize.Width - Padding.Horizontal, mHeaderHeight);
+        return new Rectangle(Padding.Left, Padding.Top, ClientSize.Width - Padding.Horizontal, mHeaderHeight);
       }
     }
 
@@ -1178,17 +1176,17 @@ namespace melveLia.VidTriUI
       base.Update();
     }
 
-    private double ClaimTimeSE(double tm)
+    private double ClampTimeSE(double tm)
     {
       return Math.Max(Math.Min(tm, EditEndTime), EditStartTime);
     }
 
-    private double ClaimTimeSL(double tm)
+    private double ClampTimeSL(double tm)
     {
       return Math.Max(Math.Min(tm, EditEndTime - 1d / FrameRate), EditStartTime);
     }
 
-    private double ClaimTimeFE(double tm)
+    private double ClampTimeFE(double tm)
     {
       return Math.Max(Math.Min(tm, EditEndTime), EditStartTime + 1d / FrameRate);
     }
@@ -1197,7 +1195,7 @@ namespace melveLia.VidTriUI
 
     #region - Transform -
 
-    private double TimeFormPixelPosition(int position)
+    private double TimeFromPixelPosition(int position)
     {
       Rectangle bounds = DisplayBounds;
       return (position - bounds.Left) / DisplayPixelPerSecound + DisplayStartTime;
@@ -1235,8 +1233,7 @@ namespace melveLia.VidTriUI
 
     private HitType HitTest(Point location)
     {
-      Rectangle needle = NeedleClickBox;
-      if (needle.Contains(location))
+      if (NeedleClickBox.Contains(location))
       {
         return HitType.CurrentKnob;
       }
@@ -1244,24 +1241,21 @@ namespace melveLia.VidTriUI
       {
         if (CutOut.Editable)
         {
-          Rectangle rcCutOut = CutOutClickBox;
-          if (rcCutOut.Contains(location))
+          if (CutOutClickBox.Contains(location))
           {
             return HitType.CutOutKnob;
           }
         }
         if (CutIn.Editable)
         {
-          Rectangle rcCutIn = CutInClickBox;
-          if (rcCutIn.Contains(location))
+          if (CutInClickBox.Contains(location))
           {
             return HitType.CutInKnob;
           }
         }
         if (CutIn.Editable && CutOut.Editable)
         {
-          Rectangle rcCutRange = CutRangeClickBox;
-          if (rcCutRange.Contains(location) && InternalCutRangeMoveable)
+          if (CutRangeClickBox.Contains(location) && InternalCutRangeMoveable)
           {
             return HitType.CutRange;
           }
@@ -1334,15 +1328,15 @@ namespace melveLia.VidTriUI
 
     public void SetNeedleTime(double time)
     {
-      NeedleTime = RoundToFrameTime(ClaimTimeSL(time));
+      NeedleTime = RoundToFrameTime(ClampTimeSL(time));
     }
     public void SetCutIn(double time)
     {
-      CutIn.Time = RoundToFrameTime(ClaimTimeSL(time));
+      CutIn.Time = RoundToFrameTime(ClampTimeSL(time));
     }
     public void SetCutOut(double time)
     {
-      CutOut.Time = RoundToFrameTime(ClaimTimeFE(time));
+      CutOut.Time = RoundToFrameTime(ClampTimeFE(time));
     }
 
     private void MoveCutRange(double deltaTime)
@@ -1395,7 +1389,7 @@ namespace melveLia.VidTriUI
       mLastMouseLocation = e.Location;
 
       mStartMouseLocation = e.Location;
-      mStartMouseEditTime = TimeFormPixelPosition(e.X);
+      mStartMouseEditTime = TimeFromPixelPosition(e.X);
 
       if (Enabled)
       {
@@ -1405,19 +1399,19 @@ namespace melveLia.VidTriUI
         {
           case HitType.Non:
             Edit = EditMode.MouseMoveCurrentNeedle;
-            SetNeedleTime(TimeFormPixelPosition(e.X));
+            SetNeedleTime(TimeFromPixelPosition(e.X));
             break;
 
           case HitType.CurrentKnob:
             Edit = EditMode.MouseMoveCurrentNeedle;
-            SetNeedleTime(TimeFormPixelPosition(e.X));
+            SetNeedleTime(TimeFromPixelPosition(e.X));
             break;
 
           case HitType.CutInKnob:
             Edit = EditMode.MouseMoveCutIn;
             if (NeedleToCutLocation)
             {
-              SetNeedleTime(TimeFormPixelPosition(e.X));
+              SetNeedleTime(TimeFromPixelPosition(e.X));
             }
             break;
 
@@ -1425,7 +1419,7 @@ namespace melveLia.VidTriUI
             Edit = EditMode.MouseMoveCutOut;
             if (NeedleToCutLocation)
             {
-              SetNeedleTime(TimeFormPixelPosition(e.X));
+              SetNeedleTime(TimeFromPixelPosition(e.X));
             }
             break;
 
@@ -1449,7 +1443,7 @@ namespace melveLia.VidTriUI
       {
         case EditMode.MouseMoveCurrentNeedle:
           {
-            double needle = TimeFormPixelPosition(e.X);
+            double needle = TimeFromPixelPosition(e.X);
             if (InternalAutoSnap)
             {
               TimeRulerBobItem snap = FindBobAtTime(needle);
@@ -1465,7 +1459,7 @@ namespace melveLia.VidTriUI
           {
             double frameDuration = 1 / FrameRate;
 
-            double cutIn = TimeFormPixelPosition(e.X);
+            double cutIn = TimeFromPixelPosition(e.X);
 
             if (!NeedleToCutLocation && InternalAutoSnap)
             {
@@ -1491,7 +1485,7 @@ namespace melveLia.VidTriUI
           {
             double frameDuration = 1 / FrameRate;
 
-            double cutOut = TimeFormPixelPosition(e.X);
+            double cutOut = TimeFromPixelPosition(e.X);
 
             if (!NeedleToCutLocation && InternalAutoSnap)
             {
@@ -1515,7 +1509,7 @@ namespace melveLia.VidTriUI
           }
         case EditMode.MouseMoveCutRange:
           {
-            double currentTime = TimeFormPixelPosition(e.X);
+            double currentTime = TimeFromPixelPosition(e.X);
             double beforeTime = CutInTime;
             MoveCutRange(currentTime - mStartMouseEditTime);
             mStartMouseEditTime += CutInTime - beforeTime;
@@ -1772,9 +1766,8 @@ namespace melveLia.VidTriUI
       double step = 1;
 
       double density = DisplayPixelPerSecound / FrameRate;
-      int defaultDistance = pixelDistance;
 
-      double frameTime = defaultDistance / density;
+      double frameTime = pixelDistance / density;
       if (frameTime > 1)
       {
         if (frameTime >= FrameRate * 60)
