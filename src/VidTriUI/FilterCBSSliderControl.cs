@@ -18,7 +18,7 @@ namespace melveLia.VidTriUI
 		private System.ComponentModel.IContainer components;
 		private melveLia.UI.Controls.ValueSliderControl valueSliderControl;
 		private int DisableNotifyCount = 0;
-		private bool Disposing = false;
+		private bool mDisposing = false;
 		/// <summary>
 		/// Possible parameter types.
 		/// </summary>
@@ -126,7 +126,7 @@ namespace melveLia.VidTriUI
 
 		private void PrvDispose()
 		{
-			Disposing = true;
+			mDisposing = true;
 			Service = null;
 		}
 
@@ -203,7 +203,7 @@ namespace melveLia.VidTriUI
 			set {
 				if (mParameter != value) {
 					mParameter = value;
-					if (Initialized && !Disposing) {
+					if (Initialized && !mDisposing) {
 						Setup();
 						UpdateStat();
 					}

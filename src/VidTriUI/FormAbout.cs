@@ -45,7 +45,7 @@ namespace melveLia.VidTriUI
 
             PortableExecutableKinds peKind;
             ImageFileMachine machine;
-            var assembly=MainAssembly; assembly.ManifestModule.GetPEKind(out peKind, out machine);
+            MainAssembly.ManifestModule.GetPEKind(out peKind, out machine);
             string binary = (machine == ImageFileMachine.I386) ? " 32Bit " : " 64Bit ";
 
             appNameLabel.Text = AssemblyProduct;

@@ -250,13 +250,13 @@ namespace melveLia.VidTriUI
 			set {
 				if (mMercalliService != value) {
 					if (mMercalliService != null) {
-						mMercalliService.AnalyzingProgressChanged -= mService_AnalyzingProgressChanged;
+						mMercalliService.AnalyzingProgressChanged -= mMercalliService_AnalyzingProgressChanged;
 					}
 
 					mMercalliService = value;
 
 					if (mMercalliService != null) {
-						mMercalliService.AnalyzingProgressChanged += mService_AnalyzingProgressChanged;
+						mMercalliService.AnalyzingProgressChanged += mMercalliService_AnalyzingProgressChanged;
 					}
 
 					information.Service = value;
@@ -267,7 +267,7 @@ namespace melveLia.VidTriUI
 			}
 		}
 
-		private void mService_AnalyzingProgressChanged(object sender, EventArgs e)
+		private void mMercalliService_AnalyzingProgressChanged(object sender, EventArgs e)
 		{
 			Text = string.Format("{0}% - {1}", (int)(100 * mMercalliService.AnalyzingProgress), Localize.Title_VideoAnalyzing_E5224847DA5A48ECA30B1EC4632B065B);
 		}

@@ -295,9 +295,9 @@ namespace melveLia.VidTriUI
 		/// </summary>
 		/// <param name="sender">this Form</param>
 		/// <param name="e">necessary</param>
-		private void FormAnalyze_FormClosing(object sender, FormClosingEventArgs e)
+		private void FormTranscode_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			melveLia.MedullaClr.Medulla.VerboseEvent("FormTranscode::FormAnalyze_FormClosing");
+			melveLia.MedullaClr.Medulla.VerboseEvent("FormTranscode::FormTranscode_FormClosing");
 
 			if (MediaTranscodeService != null && MediaTranscodeService.CurrentStatus == MediaTranscodeServiceComponent.ProcessStatus.Running)
 			{
@@ -518,7 +518,7 @@ namespace melveLia.VidTriUI
 			this.StateCommon.Header.Back.Color1 = System.Drawing.Color.Coral;
 			this.Text = "Export Video";
 			this.Load += new System.EventHandler(this.FormTranscode_Load);
-			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormAnalyze_FormClosing);
+			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormTranscode_FormClosing);
 			((System.ComponentModel.ISupportInitialize)(this.contentPanel)).EndInit();
 			this.contentPanel.ResumeLayout(false);
 			this.contentPanel.PerformLayout();

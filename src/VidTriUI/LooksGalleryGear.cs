@@ -327,18 +327,18 @@ namespace melveLia.VidTriUI
 
 		private ColorMatrix CreateLookColorMatrix(VidTriLook look)
 		{
-            float iwbf = look.WhiteBalance >= 0 ? 1.0f : (float)(1.0 - Math.Pow(-look.WhiteBalance * 0.99f, 1.3f));
-            float iwbh = look.WhiteBalance >= 0 ? (float)(1.0 - Math.Pow(look.WhiteBalance * 0.90f, 1.8f)) : (float)(1.0 - Math.Pow(-look.WhiteBalance * 0.80f, 1.8f));
-            float iwbk = look.WhiteBalance >= 0 ? (float)(1.0 - Math.Pow(look.WhiteBalance * 0.98f, 1.3f)) : 1.0f;
-            iwbk = Math.Max(0.03f, iwbk);
-            iwbh = Math.Max(0.03f, iwbh);
-            iwbf = Math.Max(0.03f, iwbf);
+            float kb = look.WhiteBalance >= 0 ? 1.0f : (float)(1.0 - Math.Pow(-look.WhiteBalance * 0.99f, 1.3f));
+            float kg = look.WhiteBalance >= 0 ? (float)(1.0 - Math.Pow(look.WhiteBalance * 0.90f, 1.8f)) : (float)(1.0 - Math.Pow(-look.WhiteBalance * 0.80f, 1.8f));
+            float kr = look.WhiteBalance >= 0 ? (float)(1.0 - Math.Pow(look.WhiteBalance * 0.98f, 1.3f)) : 1.0f;
+            kr = Math.Max(0.03f, kr);
+            kg = Math.Max(0.03f, kg);
+            kb = Math.Max(0.03f, kb);
 
 			float contrast = PARAM_MAP_TAN_Q(look.Contrast);
 			float brightness = PARAM_MAP_TAN_QS(look.Brightness);
 			float saturation = PARAM_MAP_TAN_Q(look.Saturation);
 			// calc matrix
-			Matrix4 m = SaturationMatrix(saturation) * WhiteBalanceMatrix(iwbk, iwbh, iwbf) * BrightnessMatrix(brightness) * ContrastMatrix(contrast);
+			Matrix4 m = SaturationMatrix(saturation) * WhiteBalanceMatrix(kr, kg, kb) * BrightnessMatrix(brightness) * ContrastMatrix(contrast);
 
 			// colorMatrix (5x5)
 			Single[][] matrix = new float[5][];
@@ -465,9 +465,9 @@ namespace melveLia.VidTriUI
 				// create images
 				for (int i = 0; i < Service.Looks.Count; i++)
 				{
-					VidTriLook th = Service.Looks[LooksToGalleryMap[i]];
+					VidTriLook look = Service.Looks[LooksToGalleryMap[i]];
 
-					galleryImageList.Images.Add(th.Name, CreateLookImage(th));
+					galleryImageList.Images.Add(look.Name, CreateLookImage(look));
 				}
 			}
 			finally
@@ -505,8 +505,8 @@ namespace melveLia.VidTriUI
 				VidTriLook state = Service.CurrentStateToLook();
 				for (int i = Service.Looks.Count - 1; i >= 0; --i)
 				{
-					VidTriLook th = Service.Looks[LooksToGalleryMap[i]];
-					if (VidTriLook.Equals(state, th))
+					VidTriLook look = Service.Looks[LooksToGalleryMap[i]];
+					if (VidTriLook.Equals(state, look))
 					{
 						RibbonGroupGallery.SelectedIndex = i;
 						found = true;
