@@ -61,6 +61,8 @@ namespace melveLia.VidTriUI.Tests
 			Assert.Equal(2, gallery.SelectedIndex);
 			service.SetSaturationKeyframeValue(0.3f);
 			Assert.Equal(-1, gallery.SelectedIndex);
+			gear.Dispose();
+			Assert.Null(gear.Service);
 		}
 	}
 }

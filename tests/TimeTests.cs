@@ -55,6 +55,8 @@ namespace melveLia.VidTriUI.Tests
 			// typed past the end: cut out stops at the end
 			Assert.Equal("00:00:01:15", Type(cutOut, "01:00:00:00"));
 			Assert.Equal(clip.MediaDuration, clip.MediaCutOutTime, 9);
+			// a field linked to no clip shows the time code it keeps
+			Assert.Equal("00:00:00:12", Type(new TimeCodeEditControl(), "00:00:00:12"));
 		}
 
 		[Fact]

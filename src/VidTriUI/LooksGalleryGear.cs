@@ -29,6 +29,8 @@ namespace melveLia.VidTriUI
 
 		private int[] GalleryToLooksMap;
 
+		private List<Bitmap> LookImages = new List<Bitmap>();
+
 		//---------------------------------------------------------------------
 
 		public LooksGalleryGear()
@@ -42,6 +44,7 @@ namespace melveLia.VidTriUI
             InitializeComponent();
             var defaultLookImage = melveLia.VidTriUI.Properties.Resources.DefaultLook32;
             galleryImageList.LinkedImageList.ImageSize = new Size(defaultLookImage.Width, defaultLookImage.Height + 11);
+            defaultLookImage.Dispose();
 		}
 
 		//---------------------------------------------------------------------
@@ -50,6 +53,7 @@ namespace melveLia.VidTriUI
 		{
 			RibbonGroupGallery = null;
 			TrackingController = null;
+			Service = null;
 		}
 
 		//---------------------------------------------------------------------
@@ -360,6 +364,7 @@ namespace melveLia.VidTriUI
 			Rectangle r1 = new Rectangle(0, 0, galleryImageList.LinkedImageList.ImageSize.Width, galleryImageList.LinkedImageList.ImageSize.Height);
             Rectangle r2 = new Rectangle(0, 0, defaultLookImage.Width, defaultLookImage.Height);
 			Bitmap image = new Bitmap(r1.Width, r1.Height, PixelFormat.Format32bppPArgb);
+			using(defaultLookImage)
 			using(Font font = new Font(FontFamily.GenericSansSerif, 6.5f))
 			using(Graphics graph = Graphics.FromImage(image))
 			using(ImageAttributes iattr = new ImageAttributes())
@@ -391,6 +396,7 @@ namespace melveLia.VidTriUI
 					}));
 					graph.DrawImage(img, new Rectangle((r1.Width - img.Width) / 2, 0, img.Width, img.Height), 0, 0,
 						img.Width, img.Height, GraphicsUnit.Pixel, iattr);
+					img.Dispose();
 				}
 				else
 				{
@@ -418,6 +424,9 @@ namespace melveLia.VidTriUI
 
 				// first clear all images in image list
 				galleryImageList.Images.Clear();
+				// the list may read the bitmaps it was given until it is cleared: release them now
+				LookImages.ForEach(delegate(Bitmap image) { image.Dispose(); });
+				LookImages.Clear();
 				// clear the ranges
 				RibbonGroupGallery.DropButtonRanges.Clear();
 
@@ -467,7 +476,8 @@ namespace melveLia.VidTriUI
 				{
 					VidTriLook look = Service.Looks[LooksToGalleryMap[i]];
 
-					galleryImageList.Images.Add(look.Name, CreateLookImage(look));
+					LookImages.Add(CreateLookImage(look));
+					galleryImageList.Images.Add(look.Name, LookImages[i]);
 				}
 			}
 			finally

@@ -652,7 +652,7 @@ namespace melveLia.VidTriUI
 
                 if (MediaProperty == null)
                 {
-                    textBox.Text = MedullaMedia.SmpteTimeCodeTextFrom(TimeCode.From(0,1,1));
+                    textBox.Text = MedullaMedia.SmpteTimeCodeTextFrom(EditTimeCode);
                 }
                 else
                 {
