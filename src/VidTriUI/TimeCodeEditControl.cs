@@ -650,14 +650,7 @@ namespace melveLia.VidTriUI
             {
                 DisableNotifyCount++;
 
-                if (MediaProperty == null)
-                {
-                    textBox.Text = MedullaMedia.SmpteTimeCodeTextFrom(EditTimeCode);
-                }
-                else
-                {
-                    textBox.Text = MedullaMedia.SmpteTimeCodeTextFrom(EditTimeCode);
-                }
+                textBox.Text = MedullaMedia.SmpteTimeCodeTextFrom(EditTimeCode);
 
                 DisableNotifyCount--;
             }
